@@ -114,7 +114,7 @@ public class SaleItem : MonoBehaviour {
         image.sprite = Resources.Load("knife " + curIndex.ToString() +" icon", typeof(Sprite)) as Sprite;
         des.text = itemData.itemName;
 
-        ShopDataManager.CoinTxT(itemData.buyCoins, coinBuy.GetComponentInChildren<Text>());
+        ShopDataManager.CoinTxT((long)itemData.buyCoins, coinBuy.GetComponentInChildren<Text>());
 
         // Old listeners are removed first, so calling ItemSet again does not stack click handlers.
         coinBuy.onClick.RemoveAllListeners();
