@@ -168,7 +168,8 @@ public class SytheticManager : MonoBehaviour
     }
 
     /// <summary>
-    /// True if any slot is free. The message shows only when the last slot is taken.
+    /// True if any slot is free. The search stops at the first free slot, so the message shows only
+    /// when every slot is taken.
     /// </summary>
     public bool isHasSpaces() //有空位 return true
     {
@@ -184,7 +185,11 @@ public class SytheticManager : MonoBehaviour
                     temp = false;
                 }
             }
-            else temp = true;
+            else
+            {
+                temp = true;
+                break;
+            }
         }
 
         return temp;
