@@ -51,7 +51,6 @@ public class FirstPlay : MonoBehaviour {
 
     private void Awake()
     {
-        bfirstPlay = false;
         if (bfirstPlay)
         {
             clickTime = 1;
