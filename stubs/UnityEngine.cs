@@ -19,6 +19,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             var copy = ((GameObject)(Object)original).Clone(parent);
+            copy.name += "(Clone)";
             if (Engine.live && copy.activeInHierarchy) Engine.Enable(copy);
             return (T)(Object)copy;
         }
