@@ -67,6 +67,11 @@ public class FlowTests
         Do("focus on", "tap " + Offline + "/Collect x2");
         Assert.Equal(2400 + 256 * 3, Coins);
 
+        Start(("Hole_ItemIndex0", 12));
+        Away(86400);
+        Do("focus on", "tap " + Offline + "/Collect");
+        Assert.Equal(2400 + 17280 * 8192 / 5, Coins);
+
         Start(("FirstPlayKey", 1), ("Hole_ItemIndex0", 5));
         Away(102);
         Do("focus on");
