@@ -60,7 +60,7 @@ public class StoreTests
         Do("tap " + Pan + "Open Skins");
         Assert.Null(GameObject.Find(Skins + "Last"));
         Do("tap " + Skins + "Next", "tap " + Skins + "Next", "tap " + Skins + "Next");
-        Assert.Equal("Lv 4网球拍", Get<Text>(Skins + "State").text);
+        Assert.Equal("Lv 4 网球拍", Get<Text>(Skins + "State").text);
         Assert.False(Get<Button>(Skins + "Select").interactable);
         Assert.Equal("未解锁", Get<Text>(Skins + "Select/Text").text);
         Assert.True(Black(Get<Image>(Skins + "Icon")));
