@@ -11,7 +11,7 @@ public class ShopDataManager : MonoBehaviour {
 
     public static ShopDataManager GetInstance()
     {
-        if (instance == null)
+        if (ReferenceEquals(instance, null))
         {
             instance = new ShopDataManager();
         }
