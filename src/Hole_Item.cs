@@ -93,9 +93,9 @@ public class Hole_Item : MonoBehaviour, IDropHandler{
             }
             else//位置交换
             {
-                // Both knives are reparented before their stored parent fields are updated. Line
-                // 148 reads the drop knife's old parent from that field, so the fields must stay
-                // stale until both SetParent calls are done.
+                // Both knives are reparented before their stored parent fields are updated. The
+                // second SetParent reads the drop knife's old parent from that field, so the fields
+                // must stay stale until both SetParent calls are done.
                 dropTf.SetParent(dragTf.GetComponent<Sythetic_Item>().parent);
                 dragTf.SetParent(dropTf.GetComponent<Sythetic_Item>().parent);
                 dropTf.GetComponent<Sythetic_Item>().parent = dropTf.parent;
