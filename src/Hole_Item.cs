@@ -20,15 +20,15 @@ public class Hole_Item : MonoBehaviour, IDropHandler{
     {
         get
         {
-            if (!PlayerPrefs.HasKey("Hole_ItemIndex" + m_index))
+            if (!PlayerPrefs.HasKey(SytheticKey.Hole_ItemIndex + m_index))
             {
-                PlayerPrefs.SetInt("Hole_ItemIndex" + m_index, 0);
+                PlayerPrefs.SetInt(SytheticKey.Hole_ItemIndex + m_index, 0);
             }
-            return PlayerPrefs.GetInt("Hole_ItemIndex" + m_index);
+            return PlayerPrefs.GetInt(SytheticKey.Hole_ItemIndex + m_index);
         }
         set
         {
-            PlayerPrefs.SetInt("Hole_ItemIndex" + m_index, value);
+            PlayerPrefs.SetInt(SytheticKey.Hole_ItemIndex + m_index, value);
             PlayerPrefs.Save();
         }
     }
