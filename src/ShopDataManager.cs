@@ -213,76 +213,74 @@ public class ShopDataManager : MonoBehaviour {
         else
         {
             // Values of 10^29 and above show "***".
-            double aaaa = System.Math.Pow(10, 29);
-            if (value < aaaa)
+            if (value < System.Math.Pow(10, 29))
             {
-                decimal bbbb = ChangeToDecimal(value.ToString());
-                string cccc = bbbb.ToString();
-                if (cccc.Length <= 29)
+                string decimalTxt = ChangeToDecimal(value.ToString()).ToString();
+                if (decimalTxt.Length <= 29)
                 {
-                    if (cccc.Length == 16)
+                    if (decimalTxt.Length == 16)
                     {
-                        m_text.text = cccc.Substring(0, 1) + "." + txtValue.Substring(1, 2) + "G";
+                        m_text.text = decimalTxt.Substring(0, 1) + "." + txtValue.Substring(1, 2) + "G";
                         return;
                     }
-                    if (cccc.Length == 17)
+                    if (decimalTxt.Length == 17)
                     {
-                        m_text.text = cccc.Substring(0, 2) + "." + txtValue.Substring(2, 2) + "G";
+                        m_text.text = decimalTxt.Substring(0, 2) + "." + txtValue.Substring(2, 2) + "G";
                         return;
                     }
-                    if (cccc.Length == 18)
+                    if (decimalTxt.Length == 18)
                     {
-                        m_text.text = cccc.Substring(0, 3) + "." + txtValue.Substring(3, 2) + "G";
+                        m_text.text = decimalTxt.Substring(0, 3) + "." + txtValue.Substring(3, 2) + "G";
                         return;
                     }
                     #region
-                    if (cccc.Length == 19)
+                    if (decimalTxt.Length == 19)
                     {
-                        m_text.text = cccc.Substring(0, 1) + "." + txtValue.Substring(1, 2) + "T";
+                        m_text.text = decimalTxt.Substring(0, 1) + "." + txtValue.Substring(1, 2) + "T";
                         return;
                     }
-                    if (cccc.Length == 20)
+                    if (decimalTxt.Length == 20)
                     {
-                        m_text.text = cccc.Substring(0, 2) + "." + txtValue.Substring(2, 2) + "T";
+                        m_text.text = decimalTxt.Substring(0, 2) + "." + txtValue.Substring(2, 2) + "T";
                         return;
                     }
-                    if (cccc.Length == 21)
+                    if (decimalTxt.Length == 21)
                     {
-                        m_text.text = cccc.Substring(0, 3) + "." + txtValue.Substring(3, 2) + "T";
+                        m_text.text = decimalTxt.Substring(0, 3) + "." + txtValue.Substring(3, 2) + "T";
                         return;
                     }
                     #endregion
                     #region
-                    if (cccc.Length == 22)
+                    if (decimalTxt.Length == 22)
                     {
-                        m_text.text = cccc.Substring(0, 1) + "." + txtValue.Substring(1, 2) + "T1";
+                        m_text.text = decimalTxt.Substring(0, 1) + "." + txtValue.Substring(1, 2) + "T1";
                         return;
                     }
-                    if (cccc.Length == 23)
+                    if (decimalTxt.Length == 23)
                     {
-                        m_text.text = cccc.Substring(0, 2) + "." + txtValue.Substring(2, 2) + "T1";
+                        m_text.text = decimalTxt.Substring(0, 2) + "." + txtValue.Substring(2, 2) + "T1";
                         return;
                     }
-                    if (cccc.Length == 24)
+                    if (decimalTxt.Length == 24)
                     {
-                        m_text.text = cccc.Substring(0, 3) + "." + txtValue.Substring(3, 2) + "T1";
+                        m_text.text = decimalTxt.Substring(0, 3) + "." + txtValue.Substring(3, 2) + "T1";
                         return;
                     }
                     #endregion
                     #region
-                    if (cccc.Length == 25)
+                    if (decimalTxt.Length == 25)
                     {
-                        m_text.text = cccc.Substring(0, 1) + "." + txtValue.Substring(1, 2) + "T2";
+                        m_text.text = decimalTxt.Substring(0, 1) + "." + txtValue.Substring(1, 2) + "T2";
                         return;
                     }
-                    if (cccc.Length == 26)
+                    if (decimalTxt.Length == 26)
                     {
-                        m_text.text = cccc.Substring(0, 2) + "." + txtValue.Substring(2, 2) + "T2";
+                        m_text.text = decimalTxt.Substring(0, 2) + "." + txtValue.Substring(2, 2) + "T2";
                         return;
                     }
-                    if (cccc.Length == 27)
+                    if (decimalTxt.Length == 27)
                     {
-                        m_text.text = cccc.Substring(0, 3) + "." + txtValue.Substring(3, 2) + "T2";
+                        m_text.text = decimalTxt.Substring(0, 3) + "." + txtValue.Substring(3, 2) + "T2";
                         return;
                     }
                     #endregion
