@@ -297,10 +297,10 @@ public class ShopDataManager : MonoBehaviour {
     /// </summary>
     static decimal ChangeToDecimal(string strData)
     {
-        decimal d = new decimal(0,0,0,false,1);
+        decimal d;
         if (strData.Contains("E"))
         {
-            d = System.Convert.ToDecimal(decimal.Parse(strData.ToString(), System.Globalization.NumberStyles.Float));
+            d = decimal.Parse(strData, System.Globalization.NumberStyles.Float);
         }
         else {
             d = System.Convert.ToDecimal(strData);
