@@ -13,7 +13,7 @@ public class FirstPlay : MonoBehaviour {
     {
         get
         {
-            print("bfirstPlay:" + ((PlayerPrefs.GetInt(FirstPlayKey, 1) == 1) ? true : false));
+            print("bfirstPlay:" + (PlayerPrefs.GetInt(FirstPlayKey, 1) == 1));
             if (PlayerPrefs.GetInt(FirstPlayKey, 1) == 1)
             {
                 return true;

@@ -27,7 +27,7 @@ public class TimeCount : MonoBehaviour
         endTime = Convert.ToInt32(DateTime.Parse(PlayerPrefs.GetString(key, (DateTime.Now).ToString()))
             .Subtract(DateTime.Parse("1970-1-1")).TotalSeconds);
         //当前时间-上次查时间 得到间隔时间
-        return (startTime - endTime >= value ? true : false, startTime - endTime);
+        return (startTime - endTime >= value, startTime - endTime);
     }
 
     //时间保存
