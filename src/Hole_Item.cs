@@ -209,7 +209,7 @@ public class Hole_Item : MonoBehaviour, IDropHandler{
         else
         {
             GameObject gb = Resources.Load("sy_item", typeof(GameObject)) as GameObject;
-            GameObject obj = Instantiate(gb, transform) as GameObject;
+            GameObject obj = Instantiate(gb, transform);
             obj.transform.localPosition = Vector2.zero;
             obj.GetComponent<Sythetic_Item>().OnIndexChange(item_Index);
         }

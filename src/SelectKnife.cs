@@ -111,7 +111,7 @@ public class SelectKnife : MonoBehaviour {
         KnifeShopManager k = FindObjectOfType<KnifeShopManager>();
         curImage.sprite = k.skins[curPreView - 1].Icon;
 
-        curState.text = "Lv " + curPreView + " " + (ShopItemData.itemNames[curPreView - 1]).ToString();
+        curState.text = "Lv " + curPreView + " " + ShopItemData.itemNames[curPreView - 1];
 
         if (curPreView > ShopDataManager.GetInstance().CurMaxLevel)
         {

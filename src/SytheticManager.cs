@@ -34,7 +34,7 @@ public class SytheticManager : MonoBehaviour
         //产生金币效率
         coinCreatNortime.text = "";
         // Income is summed per 5-second cycle, so dividing by 5 gives coins per second.
-        ShopDataManager.CoinTxT((int) (this.getholeItemReward() / 5), coinCreatNortime);
+        ShopDataManager.CoinTxT(this.getholeItemReward() / 5, coinCreatNortime);
         coinCreatNortime.text += "/s";
     }
 
