@@ -173,7 +173,7 @@ public class SytheticManager : MonoBehaviour
     /// </summary>
     public bool isHasSpaces() //有空位 return true
     {
-        var temp = false;
+        var hasSpaces = false;
 
         for (int i = 0; i < hole_Items.Count; i++)
         {
@@ -182,17 +182,17 @@ public class SytheticManager : MonoBehaviour
                 if (i == hole_Items.Count - 1)
                 {
                     FindObjectOfType<TIP>().ShowMessage("没有多余空位");
-                    temp = false;
+                    hasSpaces = false;
                 }
             }
             else
             {
-                temp = true;
+                hasSpaces = true;
                 break;
             }
         }
 
-        return temp;
+        return hasSpaces;
     }
 
     /// <summary>
@@ -254,16 +254,16 @@ public class SytheticManager : MonoBehaviour
     //获取合成区物体产生金币数
     public int getholeItemReward()
     {
-        var temp = 0;
+        var reward = 0;
         for (int i = 0; i < hole_Items.Count; i++)
         {
             if (hole_Items[i].item_Index != 0)
             {
                 var data = new ItemData(hole_Items[i].item_Index);
-                temp += (int) data.timeReward;
+                reward += (int) data.timeReward;
             }
         }
 
-        return temp;
+        return reward;
     }
 }

@@ -55,10 +55,10 @@ public class offlineManager : MonoBehaviour {
             {
                 long second = TimeCount.OnTimeCount(ShopKey.offlineRewardKey, 60f).Item2;
 
-                ItemData ItemData = new ItemData(1);
+                ItemData itemData = new ItemData(1);
                 // The reward is 20% of one cycle's income times the number of whole cycles away.
                 // For example, 10 cycles at an income of 50 gives 10 * 50 * 20 / 100 = 100.
-                reward = (long)(second / ItemData.timeCreatRewardDefaut) * sytheticManager.getholeItemReward() * 20 / 100;
+                reward = (long)(second / itemData.timeCreatRewardDefaut) * sytheticManager.getholeItemReward() * 20 / 100;
                 ShopDataManager.CoinTxT(reward, offTxt);
                 print("时间" + second + "单位收益" + sytheticManager.getholeItemReward() + "总收益" + reward);
                 CurPanel.gameObject.SetActive(true);
